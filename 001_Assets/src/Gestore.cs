@@ -61,12 +61,12 @@ public class Gestore : MonoBehaviour {
 	public GameObject[] liTVAdv;
 	public Button botClassifica;
 
-	private string URLTest="http://www.games.example/Games/Billionaire.html";
+	public string URLTest="http://www.games.example/Games/Billionaire.html";
 
 	
-	private string URLAddScore="http://www.games.example/Games/abusiness/leaderboard/AddScore.php";
-	private string URLGetScore="http://www.games.example/Games/abusiness/leaderboard/TopScore.php";
-	private string URLPosScore="http://www.games.example/Games/abusiness/leaderboard/GrabRank.php";
+	public string URLAddScore="http://www.games.example/Games/abusiness/leaderboard/AddScore.php";
+	public string URLGetScore="http://www.games.example/Games/abusiness/leaderboard/TopScore.php";
+	public string URLPosScore="http://www.games.example/Games/abusiness/leaderboard/GrabRank.php";
 
 	
 	public Gest_Classifica MyGest_Classifica;

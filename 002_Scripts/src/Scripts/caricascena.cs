@@ -3,6 +3,9 @@ using UnityEngine;
 [System.Serializable]
 public partial class caricascena : MonoBehaviour {
 
+    private float dtimeinizio;
+    private bool incaricamento;
+
     public virtual void Start ()
     {
         dtimeinizio = 0;

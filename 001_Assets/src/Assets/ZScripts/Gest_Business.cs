@@ -156,6 +156,15 @@ public partial class Gest_Business : MonoBehaviour {
 	}
 
 	//----------------------------------
+	void testCoerenzadim () {
+		if (numFornitori != RisorseFornite.Length) {Debug.Log ("Incoerente Business " + myindice + " RisorseFornite");}
+		if (numFornitori != ConsumoRisorse.Length) {Debug.Log ("Incoerente Business " + myindice + " ConsumoRisorse");}
+		if (numFornitori != ParamConsumoRisorse.Length) {Debug.Log ("Incoerente Business " + myindice + " ParamConsumoRisorse");}
+		if (numFornitori != MaxRisorseFornibili.Length) {Debug.Log ("Incoerente Business " + myindice + " MaxRisorseFornibili");}
+		if (numdaFornire != BusinessDaFornire.Length) {Debug.Log ("Incoerente Business " + myindice + " BusinessDaFornire");}
+		if (BusinessDaFornire.Length != indtosendRisorsa.Length) {Debug.Log ("Incoerente Business " + myindice + " indtosendRisorsa");}
+	}
+	//----------------------------------
 	void aggiornaintefaceLenta () {
 
 		if (LivelloBusiness == 0) {

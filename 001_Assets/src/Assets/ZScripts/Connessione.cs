@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class Connessione : MonoBehaviour {
+
+	public Gestore MyGestore;
+
+	//-------------------
+	public void TestSuInternet () {
+		MyGestore.uptestweb ();
+	}
+}
