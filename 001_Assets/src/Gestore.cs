@@ -472,8 +472,6 @@ public class Gestore : MonoBehaviour {
 	
 	public void VaiMenu(bool tosave){
 		
-		DollaridaAggiungere=0;
-		
 		MyAudioGest.suonatoc();
 		
 		
@@ -487,6 +485,7 @@ public class Gestore : MonoBehaviour {
 		if(tosave && quadroCorrente>=0){
 			SalvaBisiness(quadroCorrente);
 		}
+		DollaridaAggiungere=0;
 		
 		for(int ind=0;ind<LucchettiObj.Length;ind++){
 			if(ind<=(maxquadroSolved+1)){
@@ -552,7 +551,7 @@ public class Gestore : MonoBehaviour {
 		DollariCassa=200;
 		aggiornatestiDollari();
 		
-		
+		inPausa=false;
 		secondigiocoQuadro=0;
 
 		
@@ -656,7 +655,9 @@ public class Gestore : MonoBehaviour {
 		
 		if(newgame){
 	    	mettipausa(false);
-	    }
+	    }else{
+			mettipausa(inPausa);
+		}
 	
 	}
 	
@@ -730,7 +731,9 @@ public class Gestore : MonoBehaviour {
 	
 	public void chiudiapp(){
 		
-		SalvaBisiness(quadroCorrente);
+		if(inGame){
+			SalvaBisiness(quadroCorrente);
+		}
 		
 		Application.Quit();
 	}
@@ -1211,10 +1214,11 @@ public class Gestore : MonoBehaviour {
 						float secTotali=secondi+minuti*60+ore*3600+giorni*3600*24;
 					
 						
-						float x2prestato=timex2;
+						float x2prestato=Math.Min(timex2,secTotali);
 						if(!inPerX2){
 							x2prestato=0;
 						}
+						timex2=timex2-x2prestato;
 						
 						Debug.Log("non in pausa ... sec : "+secTotali);
 						

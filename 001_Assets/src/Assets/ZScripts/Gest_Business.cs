@@ -267,6 +267,7 @@ public partial class Gest_Business : MonoBehaviour {
 		InUpgradeLivello = false;
 		TempoMancanteUpgradeLivello = 0;
 		TempoInProduzione = 0;
+		System.Array.Clear (RisorseFornite, 0, RisorseFornite.Length);
 		impostaValorizzati ();
 
 	}
@@ -625,6 +626,7 @@ public partial class Gest_Business : MonoBehaviour {
 					DollariInMagazzino = maxMagazzinoAttuale;
 					pienoMagazzino = true;
 				};
+				TempoMancanteUpgradeLivello -= timesc;
 				secondi = 0;
 			}
 
