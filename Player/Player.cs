@@ -10,8 +10,8 @@ using UnityEngine.UI;
 public partial class Player {
 	readonly string server;
 	readonly TextWriter uscita;
-	public string scena;
-	public float tempo;
+	string scena;
+	float tempo;
 
 	public Player (string dati, string server, TextWriter uscita) {
 		this.server = server;

@@ -19,7 +19,6 @@ public partial class Player {
 		tasti.Clear ();
 		if (nome == "carica") {
 			Con<caricascena> ("caricascena", null);
-			Con<Text> ("loading", null).text = "Loading...";
 		} else {
 			CostruisciMain ();
 		}

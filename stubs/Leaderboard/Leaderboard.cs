@@ -27,9 +27,14 @@ public class Leaderboard {
 			try {
 				while (true) {
 					TcpClient c = ascolto.AcceptTcpClient ();
-					ThreadPool.QueueUserWorkItem (_ => Servi (c));
+					ThreadPool.QueueUserWorkItem (_ => {
+						try {
+							Servi (c);
+						} catch (IOException) {
+						}
+					});
 				}
-			} catch (SocketException) {
+			} catch (Exception e) when (e is SocketException || e is ObjectDisposedException) {
 			}
 		}) { IsBackground = true }.Start ();
 	}
