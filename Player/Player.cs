@@ -35,7 +35,7 @@ public partial class Player {
 			Application.livelloDaCaricare = null;
 			Motore.Svuota ();
 			Costruisci (scena = livello);
-			uscita.WriteLine ("scene " + livello + string.Format (" at {0:0.00} s", tempo));
+			uscita.WriteLine ("scene " + livello + string.Format (CultureInfo.InvariantCulture, " at {0:0.00} s", tempo));
 		}
 		Motore.Frame ();
 		tempo += Time.deltaTime;
