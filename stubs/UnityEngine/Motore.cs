@@ -23,7 +23,7 @@ namespace UnityEngine {
 		// One frame: Start once before the first update, then FixedUpdate, Update, the coroutines and OnGUI,
 		// each only while its GameObject is active in the hierarchy and the behaviour enabled.
 		internal static void Frame () {
-			foreach (MonoBehaviour m in script.ToArray ()) {
+			foreach (MonoBehaviour m in script) {
 				if (!m.avviato && Attivo (m)) {
 					m.avviato = true;
 					Chiama (m, "Start");
@@ -42,7 +42,7 @@ namespace UnityEngine {
 		}
 
 		static void Chiama (string nome) {
-			foreach (MonoBehaviour m in script.ToArray ()) {
+			foreach (MonoBehaviour m in script) {
 				if (m.avviato && Attivo (m)) {Chiama (m, nome);}
 			}
 		}
