@@ -152,6 +152,7 @@ public class Lavori {
 		p.Avvia ();
 		string s = p.Mostra ("wait 10");
 		int cassa = Numero (s, "txtCorrentiDollari") + Numero (s, "B0 txt_valueMagazzino");
+		int forziere = int.Parse (Testo (s, "chest txt_numris").Split (' ')[0]);
 		p.Fa ("collect 0", "menu");
 		p.Riapri ();
 		p.Lontano (0, 60);
@@ -160,6 +161,7 @@ public class Lavori {
 		Assert.Equal ("1", Testo (s, "B0 txt_levelbusiness"));
 		Assert.Equal ("1", Testo (s, "B1 txt_levelbusiness"));
 		Assert.Equal (158, Numero (s, "B0 txt_valueMagazzino"));
+		Assert.InRange (int.Parse (Testo (s, "chest txt_numris").Split (' ')[0]), forziere + 3, forziere + 5);
 	}
 
 	[Fact]
