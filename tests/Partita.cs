@@ -53,21 +53,27 @@ public class Partita {
 		return Mostra ("play", "wait 1");
 	}
 
-	// Moves the time of level q's save back, as if the player had been away that long.
+	// Dates level q's save that many seconds back, as if the player had been away that long since.
 	public void Lontano (int q, int secondi) {
 		string f = Path.Combine (Dati, "Quadro" + q);
 		string[] righe = File.ReadAllLines (f);
-		righe[3] = string.Empty + DateTime.Parse (righe[3]).AddSeconds (-secondi);
+		righe[3] = Ora (-secondi);
 		File.WriteAllLines (f, righe);
 	}
 
 	// A save of level q as the game writes it: the cash, the double speed left, and each business's level.
 	public void Salva (int q, int cassa, float x2, params int[] livelli) {
-		List<string> righe = new List<string> { "0", (x2 > 0).ToString (), x2.ToString (), DateTime.Now.ToString (), cassa.ToString (), "0", "False", "False", "0", "0", "0", livelli.Length.ToString () };
+		List<string> righe = new List<string> { "0", (x2 > 0).ToString (), x2.ToString (), Ora (0), cassa.ToString (), "0", "False", "False", "0", "0", "0", livelli.Length.ToString () };
 		foreach (int l in livelli) {
 			righe.AddRange (new[] { "False", l.ToString (), "0", "False", "False", "0", "0", "0" });
 		}
 		File.WriteAllLines (Path.Combine (Dati, "Quadro" + q), righe);
+	}
+
+	// The time a save holds, that many seconds from now. The game keeps whole seconds, so the time is taken at the start of one, and a load that follows at once finds just that many seconds away.
+	static string Ora (int secondi) {
+		System.Threading.Thread.Sleep (1000 - DateTime.Now.Millisecond);
+		return string.Empty + DateTime.Now.AddSeconds (secondi);
 	}
 
 	public string Classe (int riga) {
