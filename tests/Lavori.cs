@@ -79,7 +79,7 @@ public class Lavori {
 		Partita p = new Partita ();
 		p.Avvia ();
 		string s = p.Mostra ("wait 60");
-		Assert.InRange (int.Parse (Testo (s, "chest txt_numris").Split (' ')[0]), 3, 99);
+		Assert.InRange (Forziere (s), 3, 99);
 		Assert.Equal ("In Production", Testo (p.Mostra ("info 1"), "Dx_txt_stato"));
 		s = p.Mostra ("collect 0", "collect 1", "wait 1", "upgrade 1", "wait 30", "info 1");
 		Assert.Equal ("2", Testo (s, "B1 txt_levelbusiness"));
@@ -152,7 +152,7 @@ public class Lavori {
 		p.Avvia ();
 		string s = p.Mostra ("wait 10");
 		int cassa = Numero (s, "txtCorrentiDollari") + Numero (s, "B0 txt_valueMagazzino");
-		int forziere = int.Parse (Testo (s, "chest txt_numris").Split (' ')[0]);
+		int forziere = Forziere (s);
 		p.Fa ("collect 0", "menu");
 		p.Riapri ();
 		p.Lontano (0, 60);
@@ -161,7 +161,7 @@ public class Lavori {
 		Assert.Equal ("1", Testo (s, "B0 txt_levelbusiness"));
 		Assert.Equal ("1", Testo (s, "B1 txt_levelbusiness"));
 		Assert.Equal (158, Numero (s, "B0 txt_valueMagazzino"));
-		Assert.InRange (int.Parse (Testo (s, "chest txt_numris").Split (' ')[0]), forziere + 3, forziere + 5);
+		Assert.InRange (Forziere (s), forziere + 3, forziere + 5);
 	}
 
 	[Fact]

@@ -89,6 +89,11 @@ public class Partita {
 		return int.Parse (Testo (schermo, nome).Replace ("$", string.Empty).Replace (",", string.Empty).Trim ());
 	}
 
+	// The goods in the chest, as "held / target" shows them.
+	public static int Forziere (string schermo) {
+		return int.Parse (Testo (schermo, "chest txt_numris").Split (' ')[0]);
+	}
+
 	public static string[] Tocchi (string schermo) {
 		return Testo (schermo, "taps").Split (", ");
 	}
