@@ -337,8 +337,6 @@ public class Gestore : MonoBehaviour {
 	}
 	
 	public void ripuliremyname(){
-		char valint;
-		int val1;
 		bool hoEnter=false;
 		
 		if(myname.Length==0){
@@ -346,10 +344,7 @@ public class Gestore : MonoBehaviour {
 		}
 
 		for(int ind=0;ind<myname.Length;ind++){
-			valint=myname[ind];
-
-			val1=(int)valint;
-			if(val1==10){
+			if(myname[ind]=='\n'){
 				hoEnter=true;
 			}
 		}

@@ -153,16 +153,12 @@ public class Gest_Classifica : MonoBehaviour {
     //--------------------
     public void ripuliremyname()
     {
-        char result;
-        int intOut;
         int posSep = 0;
         bool ok = false;
         for (int i = 0; i < Mygestore.myname.Length; i++)
         {
-            result = Mygestore.myname[i];
-            intOut = (int)result;
-            if (intOut == 10)
-            { //10 is line-feed in ASCII table
+            if (Mygestore.myname[i] == '\n')
+            {
                 ok = true;
                 posSep = i;
             }
