@@ -669,7 +669,7 @@ public class Gestore : MonoBehaviour {
 
 
 	private void aggiornatestiDollari(){
-		txtCorrentiDollari.text=string.Empty+DollariCassa.ToString("N0");
+		txtCorrentiDollari.text=DollariCassa.ToString("N0");
 	}
 	
 	private void modulaAddDollars(){
@@ -955,13 +955,13 @@ public class Gestore : MonoBehaviour {
 		
 		if(destination!=string.Empty){
 			StreamWriter sw1=new StreamWriter(destination);
-			sw1.WriteLine(string.Empty+myid);
+			sw1.WriteLine(myid);
 		
-			sw1.WriteLine(string.Empty+maxquadroSolved);
+			sw1.WriteLine(maxquadroSolved);
 
-			sw1.WriteLine(string.Empty+LastquadroinPlay);
+			sw1.WriteLine(LastquadroinPlay);
 			
-			sw1.WriteLine(string.Empty+myname);
+			sw1.WriteLine(myname);
 			
 			sw1.Flush();
 			sw1.Close();
@@ -1009,37 +1009,37 @@ public class Gestore : MonoBehaviour {
 
 			datasalvataggio=DateTime.Now;
 			
-			sw1.WriteLine(string.Empty+oldrecordTimeCurrentQuadro);
-			sw1.WriteLine(string.Empty+inPerX2);
-			sw1.WriteLine(string.Empty+timex2);
-			sw1.WriteLine(string.Empty+datasalvataggio);
-			sw1.WriteLine(string.Empty+DollariCassa);
-			sw1.WriteLine(string.Empty+DollaridaAggiungere);
-			sw1.WriteLine(string.Empty+inPausa);
+			sw1.WriteLine(oldrecordTimeCurrentQuadro);
+			sw1.WriteLine(inPerX2);
+			sw1.WriteLine(timex2);
+			sw1.WriteLine(datasalvataggio);
+			sw1.WriteLine(DollariCassa);
+			sw1.WriteLine(DollaridaAggiungere);
+			sw1.WriteLine(inPausa);
 			
 			inLivelloCompletato=false;
-			sw1.WriteLine(string.Empty+inLivelloCompletato);
-			sw1.WriteLine(string.Empty+recordQuadro);
-			sw1.WriteLine(string.Empty+secondigiocoQuadro);
-			sw1.WriteLine(string.Empty+LivelliForzieri[Quadro].numRisorseCorrente);
+			sw1.WriteLine(inLivelloCompletato);
+			sw1.WriteLine(recordQuadro);
+			sw1.WriteLine(secondigiocoQuadro);
+			sw1.WriteLine(LivelliForzieri[Quadro].numRisorseCorrente);
 			
-			sw1.WriteLine(string.Empty+MyBusiness_Attuali.Length);
+			sw1.WriteLine(MyBusiness_Attuali.Length);
 			for(int ind1=0;ind1<MyBusiness_Attuali.Length;ind1++){
 				Gest_Business ner=MyBusiness_Attuali[ind1];
 				
-				sw1.WriteLine(string.Empty+ner.FermoperRisorseMancanti);
-				sw1.WriteLine(string.Empty+ner.LivelloBusiness);
-				sw1.WriteLine(string.Empty+ner.DollariInMagazzino);
-				sw1.WriteLine(string.Empty+ner.pienoMagazzino);
-				sw1.WriteLine(string.Empty+ner.InUpgradeLivello);
-				sw1.WriteLine(string.Empty+ner.TempoMancanteUpgradeLivello);
-				sw1.WriteLine(string.Empty+ner.TempoInProduzione);
+				sw1.WriteLine(ner.FermoperRisorseMancanti);
+				sw1.WriteLine(ner.LivelloBusiness);
+				sw1.WriteLine(ner.DollariInMagazzino);
+				sw1.WriteLine(ner.pienoMagazzino);
+				sw1.WriteLine(ner.InUpgradeLivello);
+				sw1.WriteLine(ner.TempoMancanteUpgradeLivello);
+				sw1.WriteLine(ner.TempoInProduzione);
 				
 				int mio=ner.RisorseFornite.Length;
-				sw1.WriteLine(string.Empty+mio);
+				sw1.WriteLine(mio);
 
 				for(int ind2=0;ind2<mio;ind2++){
-					sw1.WriteLine(string.Empty+ner.RisorseFornite[ind2]);
+					sw1.WriteLine(ner.RisorseFornite[ind2]);
 				}
 			}
 			sw1.Flush();

@@ -68,11 +68,11 @@ public class Gest_Classifica : MonoBehaviour {
 						int min = val / 60;
 						val -= min * 60;
 						if (giorni > 0) {
-							txtPunti [ind].text = string.Empty + giorni.ToString () + "d " + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti [ind].text = giorni.ToString () + "d " + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
 						} else if (ore > 0) {
-							txtPunti [ind].text = string.Empty + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti [ind].text = ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
 						} else {
-							txtPunti [ind].text = string.Empty + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti [ind].text = min.ToString () + "m " + val.ToString () + "s";
 						}
 					};
 					ind++;
@@ -131,11 +131,11 @@ public class Gest_Classifica : MonoBehaviour {
 						int min = val / 60;
 						val -= min * 60;
 						if (giorni > 0) {
-							txtPunti_2 [ind].text = string.Empty + giorni.ToString () + "d " + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti_2 [ind].text = giorni.ToString () + "d " + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
 						} else if (ore > 0) {
-							txtPunti_2 [ind].text = string.Empty + ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti_2 [ind].text = ore.ToString () + "h " + min.ToString () + "m " + val.ToString () + "s";
 						} else {
-							txtPunti_2 [ind].text = string.Empty + min.ToString () + "m " + val.ToString () + "s";
+							txtPunti_2 [ind].text = min.ToString () + "m " + val.ToString () + "s";
 						}
 					};
 					fase = 0;

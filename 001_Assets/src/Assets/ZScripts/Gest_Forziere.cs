@@ -56,6 +56,6 @@ public class Gest_Forziere : MonoBehaviour {
 	//-------------------
 	private void aggiornaslideVal () {
 		slider_risorse.value = numRisorseCorrente / (numRisorseTarget*1.0f);
-		txt_numris.text = string.Empty + numRisorseCorrente + " / " + numRisorseTarget;
+		txt_numris.text = numRisorseCorrente + " / " + numRisorseTarget;
 	}
 }
