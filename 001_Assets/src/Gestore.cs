@@ -228,7 +228,7 @@ public class Gestore : MonoBehaviour {
 				
 				txt_timerX2.text=string.Format("{0:00}:{1:00}",minutes,seconds); 
 				
-				slid_timerX2.value=timex2/(Maxtimex2*1f);
+				slid_timerX2.value=timex2/Maxtimex2;
 				
 				timex2=timex2-Time.deltaTime;
 				if(timex2<=0){
@@ -364,22 +364,16 @@ public class Gestore : MonoBehaviour {
 			punprima=0;
 		}
 		
-		WWW downloaded; 
-		string queryString = string.Empty; 
-		string queryString1 = string.Empty; 
-		string queryString2 = string.Empty; 
-		string queryAl = string.Empty;
-		
 		ripuliremyname();
 		
-		queryString = "?idh=" + myid;
-		queryString1 = "&nickh=" +myname;
-		queryString2 = "&sech=" +punprima;
+		string queryString = "?idh=" + myid;
+		string queryString1 = "&nickh=" +myname;
+		string queryString2 = "&sech=" +punprima;
 		string queryString3 = "&quadroh=" +quadroinSelezione.ToString();
 		
-		queryAl = URLAddScore  + queryString  + queryString2 +queryString3+ queryString1;
+		string queryAl = URLAddScore  + queryString  + queryString2 +queryString3+ queryString1;
 		
-		downloaded = new WWW(queryAl);
+		WWW downloaded = new WWW(queryAl);
 		StartCoroutine(WaitForRequestManda(downloaded));
 	}
 	
@@ -412,13 +406,11 @@ public class Gestore : MonoBehaviour {
 	
 	public void prendirecord(){
 		
-		WWW downloader; 
-		string urlAl = string.Empty; 
 		string queryString3 = "?quadroh=" +quadroinSelezione.ToString();
 		
-		urlAl = URLGetScore+queryString3;
+		string urlAl = URLGetScore+queryString3;
 		
-		downloader = new WWW(urlAl);
+		WWW downloader = new WWW(urlAl);
 		StartCoroutine(WaitForRequestRecords(downloader));
 	}
 	
@@ -437,15 +429,12 @@ public class Gestore : MonoBehaviour {
 	
 	public void prendimiaposcord(){
 		
-		WWW downloader; 
-		string queryString = string.Empty; 
-		string queryAl = string.Empty;
 		string queryString3 = "&quadroh=" +quadroinSelezione.ToString();
 		
-		queryString = "?idh=" + myid;
+		string queryString = "?idh=" + myid;
 		
-		queryAl = URLPosScore+queryString+queryString3;
-		downloader = new WWW(queryAl);
+		string queryAl = URLPosScore+queryString+queryString3;
+		WWW downloader = new WWW(queryAl);
 		StartCoroutine(WaitForRequestPosizione(downloader));
 	}
 	IEnumerator WaitForRequestPosizione(WWW www){
@@ -735,9 +724,7 @@ public class Gestore : MonoBehaviour {
 	
 	#region Get  TEst di Internet
 	public void uptestweb(){
-		WWW downloaded; 
-
-		downloaded = new WWW(URLTest);
+		WWW downloaded = new WWW(URLTest);
 		StartCoroutine(WaitForRequest(downloaded));
 	}
 	
@@ -760,11 +747,7 @@ public class Gestore : MonoBehaviour {
 		InternetConnesso=modo;
 		
 		
-		bool inx2=false;
-		
-		inx2=inPerX2;
-		
-		if(!inx2){
+		if(!inPerX2){
 			if(InternetConnesso){
 				liTVAdv[1].SetActive(false);
 				liTVAdv[0].SetActive(true);
@@ -949,9 +932,7 @@ public class Gestore : MonoBehaviour {
 
 	public void SalvaClass(){
 		
-		string destination=string.Empty;
-		
-		destination=Application.persistentDataPath+"/class.txt";
+		string destination=Application.persistentDataPath+"/class.txt";
 		
 		if(destination!=string.Empty){
 			StreamWriter sw1=new StreamWriter(destination);
@@ -968,9 +949,7 @@ public class Gestore : MonoBehaviour {
 		}
 	}
 	private void ApriClass(){
-		string destination=string.Empty;
-		
-		destination=Application.persistentDataPath+"/class.txt";
+		string destination=Application.persistentDataPath+"/class.txt";
 		if(File.Exists(destination)){
 			StreamReader sr=File.OpenText(destination);
 			if(sr!=null){
@@ -998,9 +977,7 @@ public class Gestore : MonoBehaviour {
 		}
 		insalvataggiodata=true;
 		
-		string destination=string.Empty;
-		
-		destination=Application.persistentDataPath+"/Quadro";
+		string destination=Application.persistentDataPath+"/Quadro";
 		destination+=Quadro.ToString();
 		
 		
@@ -1054,9 +1031,7 @@ public class Gestore : MonoBehaviour {
 		insalvataggiodata=true;
 		
 		bool ritornacon=false;
-		string destination=string.Empty;
-		
-		destination=Application.persistentDataPath+"/Quadro";
+		string destination=Application.persistentDataPath+"/Quadro";
 		destination+=quadros.ToString();
 		
 		if(File.Exists(destination)){
@@ -1073,9 +1048,7 @@ public class Gestore : MonoBehaviour {
 		insalvataggiodata=true;
 		
 		int ritornacon=0;
-		string destination=string.Empty;
-		
-		destination=Application.persistentDataPath+"/Quadro";
+		string destination=Application.persistentDataPath+"/Quadro";
 		destination+=quadros.ToString();
 		
 		if(File.Exists(destination)){
@@ -1155,9 +1128,8 @@ public class Gestore : MonoBehaviour {
 					Debug.Log("Apro forziere a "+LivelliForzieri[Quadro].numRisorseCorrente+" Max "+LivelliForzieri[Quadro].numRisorseTarget);
 
 					
-					int mioN=0;
 					stringaletta=sr.ReadLine();
-					mioN=int.Parse(stringaletta);
+					int mioN=int.Parse(stringaletta);
 					
 					for(int ind=0;ind<mioN;ind++){
 						ner=MyBusiness_Attuali[ind];
@@ -1184,9 +1156,8 @@ public class Gestore : MonoBehaviour {
 						stringaletta=sr.ReadLine();
 						ner.TempoInProduzione=float.Parse(stringaletta);
 						
-						int mioN1=0;
 						stringaletta=sr.ReadLine();
-						mioN1=int.Parse(stringaletta);
+						int mioN1=int.Parse(stringaletta);
 						
 						for(int ind1=0;ind1<mioN1;ind1++){
 							stringaletta=sr.ReadLine();
@@ -1218,9 +1189,8 @@ public class Gestore : MonoBehaviour {
 						Debug.Log("non in pausa ... sec : "+secTotali);
 						
 						for(int ind=0;ind<mioN;ind++){
-							float timep=secTotali;
 							ner =MyBusiness_Attuali[ind];
-							ner.avanzaproduzionetempo(timep,x2prestato);
+							ner.avanzaproduzionetempo(secTotali,x2prestato);
 						}
 						secondigiocoQuadro=secondigiocoQuadro+secTotali;
 						

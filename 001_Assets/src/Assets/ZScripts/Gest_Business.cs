@@ -553,10 +553,8 @@ public partial class Gest_Business : MonoBehaviour {
 	}
 	//-----------------------
 	void mettiTempoUpgrade () {
-		int minuti = 0;
-		int secondi = 0;
-		minuti = (int)(TempoMancanteUpgradeLivello / 60);
-		secondi = (int)(TempoMancanteUpgradeLivello % 60);
+		int minuti = (int)(TempoMancanteUpgradeLivello / 60);
+		int secondi = (int)(TempoMancanteUpgradeLivello % 60);
 		txt_mancaTimeUpgrade.text = string.Format ("{0:00}:{1:00}", minuti, secondi);
 	}
 	//--------------------

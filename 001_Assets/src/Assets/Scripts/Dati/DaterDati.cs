@@ -58,7 +58,7 @@ public class DaterDati : MonoBehaviour
 		Dx_txt_UpDep.text=valoreMaxMagazzino(quadro,indice,(livello+1)).ToString("n0");
 		Dx_txt_UpEarning.text=(valoreEarningBusinessSec(quadro,indice,(livello+1))*60f).ToString("n0")+"/min";
 		int tempoSI=(int)tempoUpgradeLevel(quadro,indice,livello);
-		int xi=(int)(tempoSI/60);
+		int xi=tempoSI/60;
 		int yi=tempoSI%60;
 		Dx_txt_UpTime.text=string.Format("{0:00}:{1:00}", xi, yi);
 	}
@@ -447,17 +447,14 @@ public class DaterDati : MonoBehaviour
 	}
 	public int valoreMaxMagazzino(int quadro, int indice,int livello)
 	{
-		float Max=0;
-		Max=valoreEarningBusinessSec(quadro,indice,livello);
+		float Max=valoreEarningBusinessSec(quadro,indice,livello);
 		Max=Max*60f*livello;
 		if(quadro==0){Max=Max/4f;}
 		return (int)Max;
 	}
 	public int valMaxRisorse(int paramConsumo,int livello)
 	{
-		int ret =0;
-		ret=3*valConsRisorse(paramConsumo,livello);
-		return ret;
+		return 3*valConsRisorse(paramConsumo,livello);
 	}
 	public int valConsRisorse(int paramConsumo,int livello)
 	{
@@ -474,7 +471,7 @@ public class DaterDati : MonoBehaviour
 			case 0:	z=12;break;
 			case 1:	z=15;break;
 			}
-			z=z/(livello*1f);
+			z=z/livello;
 			break;
 		case 1:
 			switch(indiceBusiness){
@@ -482,7 +479,7 @@ public class DaterDati : MonoBehaviour
 			case 1:	z=15;break;
 			case 2:	z=18;break;
 			}
-			z=z/(livello*1f);
+			z=z/livello;
 			break;
 		default:
 			z=10;
