@@ -366,12 +366,12 @@ public class Gestore : MonoBehaviour {
 		
 		ripuliremyname();
 		
-		string queryString = "?idh=" + myid;
-		string queryString1 = "&nickh=" +myname;
-		string queryString2 = "&sech=" +punprima;
-		string queryString3 = "&quadroh=" +quadroinSelezione.ToString();
+		string queryId = "?idh=" + myid;
+		string queryNick = "&nickh=" +myname;
+		string querySec = "&sech=" +punprima;
+		string queryQuadro = "&quadroh=" +quadroinSelezione.ToString();
 		
-		string queryAl = URLAddScore  + queryString  + queryString2 +queryString3+ queryString1;
+		string queryAl = URLAddScore  + queryId  + querySec +queryQuadro+ queryNick;
 		
 		WWW downloaded = new WWW(queryAl);
 		StartCoroutine(WaitForRequestManda(downloaded));
@@ -406,9 +406,9 @@ public class Gestore : MonoBehaviour {
 	
 	public void prendirecord(){
 		
-		string queryString3 = "?quadroh=" +quadroinSelezione.ToString();
+		string queryQuadro = "?quadroh=" +quadroinSelezione.ToString();
 		
-		string urlAl = URLGetScore+queryString3;
+		string urlAl = URLGetScore+queryQuadro;
 		
 		WWW downloader = new WWW(urlAl);
 		StartCoroutine(WaitForRequestRecords(downloader));
@@ -429,11 +429,11 @@ public class Gestore : MonoBehaviour {
 	
 	public void prendimiaposcord(){
 		
-		string queryString3 = "&quadroh=" +quadroinSelezione.ToString();
+		string queryQuadro = "&quadroh=" +quadroinSelezione.ToString();
 		
-		string queryString = "?idh=" + myid;
+		string queryId = "?idh=" + myid;
 		
-		string queryAl = URLPosScore+queryString+queryString3;
+		string queryAl = URLPosScore+queryId+queryQuadro;
 		WWW downloader = new WWW(queryAl);
 		StartCoroutine(WaitForRequestPosizione(downloader));
 	}
@@ -1002,21 +1002,21 @@ public class Gestore : MonoBehaviour {
 			
 			sw1.WriteLine(MyBusiness_Attuali.Length);
 			for(int ind1=0;ind1<MyBusiness_Attuali.Length;ind1++){
-				Gest_Business ner=MyBusiness_Attuali[ind1];
+				Gest_Business buss=MyBusiness_Attuali[ind1];
 				
-				sw1.WriteLine(ner.FermoperRisorseMancanti);
-				sw1.WriteLine(ner.LivelloBusiness);
-				sw1.WriteLine(ner.DollariInMagazzino);
-				sw1.WriteLine(ner.pienoMagazzino);
-				sw1.WriteLine(ner.InUpgradeLivello);
-				sw1.WriteLine(ner.TempoMancanteUpgradeLivello);
-				sw1.WriteLine(ner.TempoInProduzione);
+				sw1.WriteLine(buss.FermoperRisorseMancanti);
+				sw1.WriteLine(buss.LivelloBusiness);
+				sw1.WriteLine(buss.DollariInMagazzino);
+				sw1.WriteLine(buss.pienoMagazzino);
+				sw1.WriteLine(buss.InUpgradeLivello);
+				sw1.WriteLine(buss.TempoMancanteUpgradeLivello);
+				sw1.WriteLine(buss.TempoInProduzione);
 				
-				int mio=ner.RisorseFornite.Length;
-				sw1.WriteLine(mio);
+				int numRisorse=buss.RisorseFornite.Length;
+				sw1.WriteLine(numRisorse);
 
-				for(int ind2=0;ind2<mio;ind2++){
-					sw1.WriteLine(ner.RisorseFornite[ind2]);
+				for(int ind2=0;ind2<numRisorse;ind2++){
+					sw1.WriteLine(buss.RisorseFornite[ind2]);
 				}
 			}
 			sw1.Flush();
@@ -1085,7 +1085,7 @@ public class Gestore : MonoBehaviour {
 			if(sr!=null){
 				ritornacon=true;
 				
-				Gest_Business ner;
+				Gest_Business buss;
 				DateTime Datasalvat;
 				
 				
@@ -1129,46 +1129,46 @@ public class Gestore : MonoBehaviour {
 
 					
 					stringaletta=sr.ReadLine();
-					int mioN=int.Parse(stringaletta);
+					int numBusiness=int.Parse(stringaletta);
 					
-					for(int ind=0;ind<mioN;ind++){
-						ner=MyBusiness_Attuali[ind];
+					for(int ind=0;ind<numBusiness;ind++){
+						buss=MyBusiness_Attuali[ind];
 						
 						stringaletta=sr.ReadLine();
-						ner.FermoperRisorseMancanti=bool.Parse(stringaletta);
+						buss.FermoperRisorseMancanti=bool.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						ner.LivelloBusiness=int.Parse(stringaletta);
+						buss.LivelloBusiness=int.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						ner.DollariInMagazzino=float.Parse(stringaletta);
+						buss.DollariInMagazzino=float.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						ner.pienoMagazzino=bool.Parse(stringaletta);
+						buss.pienoMagazzino=bool.Parse(stringaletta);
 						
 						
 						stringaletta=sr.ReadLine();
-						ner.InUpgradeLivello=bool.Parse(stringaletta);
+						buss.InUpgradeLivello=bool.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						ner.TempoMancanteUpgradeLivello=float.Parse(stringaletta);
+						buss.TempoMancanteUpgradeLivello=float.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						ner.TempoInProduzione=float.Parse(stringaletta);
+						buss.TempoInProduzione=float.Parse(stringaletta);
 						
 						stringaletta=sr.ReadLine();
-						int mioN1=int.Parse(stringaletta);
+						int numRisorse=int.Parse(stringaletta);
 						
-						for(int ind1=0;ind1<mioN1;ind1++){
+						for(int ind1=0;ind1<numRisorse;ind1++){
 							stringaletta=sr.ReadLine();
-							ner.RisorseFornite[ind1]=int.Parse(stringaletta);
+							buss.RisorseFornite[ind1]=int.Parse(stringaletta);
 						}
 					}
 					
 					
-					for(int ind=0;ind<mioN;ind++){
-						ner=MyBusiness_Attuali[ind];
-						ner.innol();
+					for(int ind=0;ind<numBusiness;ind++){
+						buss=MyBusiness_Attuali[ind];
+						buss.aggiornaValoriLivello();
 					}
 					
 					if(!inPausa){
@@ -1188,9 +1188,9 @@ public class Gestore : MonoBehaviour {
 						
 						Debug.Log("non in pausa ... sec : "+secTotali);
 						
-						for(int ind=0;ind<mioN;ind++){
-							ner =MyBusiness_Attuali[ind];
-							ner.avanzaproduzionetempo(secTotali,x2prestato);
+						for(int ind=0;ind<numBusiness;ind++){
+							buss =MyBusiness_Attuali[ind];
+							buss.avanzaproduzionetempo(secTotali,x2prestato);
 						}
 						secondigiocoQuadro=secondigiocoQuadro+secTotali;
 						

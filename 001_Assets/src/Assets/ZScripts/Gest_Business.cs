@@ -136,9 +136,9 @@ public partial class Gest_Business : MonoBehaviour {
 			};
 			slider_down.value = TempoInProduzione / TempoMaxdiProduzione;
 
-			float myspandere = TempoMaxdiProduzione - TempoInProduzione;
-			int minuti = (int)(myspandere / 60);
-			int secondi = (int)(myspandere % 60);
+			float tempoMancante = TempoMaxdiProduzione - TempoInProduzione;
+			int minuti = (int)(tempoMancante / 60);
+			int secondi = (int)(tempoMancante % 60);
 			txt_mancaTimeProduzione.text = string.Format ("{0:00}:{1:00}", minuti, secondi);
 		};
 
@@ -614,7 +614,7 @@ public partial class Gest_Business : MonoBehaviour {
 				};
 				LivelloBusiness++;
 				InUpgradeLivello = false;
-				innol ();
+				aggiornaValoriLivello ();
 
 				secondi -= TempoMancanteUpgradeLivello;
 
@@ -631,7 +631,7 @@ public partial class Gest_Business : MonoBehaviour {
 		};
 
 
-		innol ();
+		aggiornaValoriLivello ();
 
 		DollariInMagazzino += secondi * earningBussAttualeSec;
 		if (DollariInMagazzino > maxMagazzinoAttuale) {
@@ -668,7 +668,7 @@ public partial class Gest_Business : MonoBehaviour {
 		}
 
 	}//------------------------------------------------------------------------
-	public void innol () {
+	public void aggiornaValoriLivello () {
 		earningBussAttualeSec = MyDaterDati.valoreEarningBusinessSec (myquadro, myindice, LivelloBusiness);
 		maxMagazzinoAttuale = MyDaterDati.valoreMaxMagazzino (myquadro, myindice, LivelloBusiness);
 		TempoMaxdiProduzione = MyDaterDati.TempoMaxdiProduzione (myquadro, myindice, LivelloBusiness);

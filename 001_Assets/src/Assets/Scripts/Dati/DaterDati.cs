@@ -58,9 +58,9 @@ public class DaterDati : MonoBehaviour
 		Dx_txt_UpDep.text=valoreMaxMagazzino(quadro,indice,(livello+1)).ToString("n0");
 		Dx_txt_UpEarning.text=(valoreEarningBusinessSec(quadro,indice,(livello+1))*60f).ToString("n0")+"/min";
 		int tempoSI=(int)tempoUpgradeLevel(quadro,indice,livello);
-		int xi=tempoSI/60;
-		int yi=tempoSI%60;
-		Dx_txt_UpTime.text=string.Format("{0:00}:{1:00}", xi, yi);
+		int minuti=tempoSI/60;
+		int secondi=tempoSI%60;
+		Dx_txt_UpTime.text=string.Format("{0:00}:{1:00}", minuti, secondi);
 	}
 	public void forziereSvuotaDx(){
 		lastIndDxupdater=-1;
@@ -269,7 +269,7 @@ public class DaterDati : MonoBehaviour
 		float ilmod=1;
 		if(indice>0){
 			if(quadro>0){ilmod = ilmod + (quadro-1);}
-			for(int looni=1; looni<indice; looni++)
+			for(int i=1; i<indice; i++)
 			{ilmod = ilmod + quadro;}// 0 -> 7
 			ilValoreUpgrade =(int) ((ilmod*60f)*valoreEarningBusinessSec(quadro,(indice-1),1));
 		}
