@@ -289,13 +289,7 @@ public partial class Gest_Business : MonoBehaviour {
 	}
 	//-------------------
 	bool eccedoririsorse () {
-		bool ok = true;
-		for (int i = 0; i < ConsumoRisorse.Length; i++) {
-			if (ConsumoRisorse [i] > RisorseFornite [i]) {
-				ok = false;
-			}
-		};
-		return ok;
+		return testHoRisorseSufficienti ();
 	}
 	//------------------
 	void Imposta_FermoperRisorseMancanti () {
