@@ -73,7 +73,7 @@ public class Partita {
 	// The time a save holds, that many seconds from now. The game keeps whole seconds, so the time is taken at the start of one, and a load that follows at once finds just that many seconds away.
 	static string Ora (int secondi) {
 		System.Threading.Thread.Sleep (1000 - DateTime.Now.Millisecond);
-		return string.Empty + DateTime.Now.AddSeconds (secondi);
+		return DateTime.Now.AddSeconds (secondi).ToString ();
 	}
 
 	public string Classe (int riga) {
